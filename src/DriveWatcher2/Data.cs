@@ -27,7 +27,7 @@ namespace DriveWatcher2
         private int display = 0;
 
         [XmlElement("PrimaryIndex")]
-        private int primary = 1;
+        private int primary = 0;
 
         public Data() { }
 

@@ -12,6 +12,11 @@ namespace DriveWatcher2
 {
     public class DriveControl : Control
     {
+        /// <summary>
+        /// The display modes in the order of the preferences dialog's list.
+        /// </summary>
+        public enum eDataType { both, text, percent }
+
         public string driveLetter;
 
         private Label spaceLabel;

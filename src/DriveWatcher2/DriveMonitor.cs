@@ -78,6 +78,7 @@ namespace DriveWatcher2
 				enCdRomInfo info = ClsDriveInfo.GetDriveInfo(enums[i]);
 				
 				controls[i] = new DriveControl(enums[i], info);
+				controls[i].Click += new EventHandler(clicked);
 				controls[i].Location = new Point(8, 20 + (i * DISK_SIZE));
 				controls[i].BackColor = Color.Transparent;
 				controls[i].Enabled = true;
@@ -119,6 +120,7 @@ namespace DriveWatcher2
 					enCdRomInfo info = ClsDriveInfo.GetDriveInfo(enums[i]);
 					
 					controls[i] = new DriveControl(enums[i], info);
+					controls[i].Click += new EventHandler(clicked);
 					controls[i].BackColor = Color.Transparent;
 					controls[i].Enabled = true;
 					controls[i].Parent = this;

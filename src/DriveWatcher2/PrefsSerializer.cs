@@ -56,7 +56,7 @@ namespace DriveWatcher2
                 theData.displayIfNoDisk = false;
                 theData.timerDelay = 15000;
                 theData.DisplayIndex = 0;
-                theData.PrimaryDiskIndex = 1;
+                theData.PrimaryDiskIndex = 0;
                 serialize(ref theData);
             }
         }
