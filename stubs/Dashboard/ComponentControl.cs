@@ -25,10 +25,8 @@ namespace STOPNetwork.Dashboard.Components
         {
             Directory.CreateDirectory(Path.Combine(Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Dashboard"), "ComponentPrefs"));
-            ComponentTitleAttribute titleAttribute = (ComponentTitleAttribute)Attribute.GetCustomAttribute(GetType(), typeof(ComponentTitleAttribute));
-            title = titleAttribute == null ? GetType().Name : titleAttribute.Title;
-            InitialHeightAttribute heightAttribute = (InitialHeightAttribute)Attribute.GetCustomAttribute(GetType(), typeof(InitialHeightAttribute));
-            expandedHeight = heightAttribute == null ? TITLE_HEIGHT : heightAttribute.Height;
+            title = ((ComponentTitleAttribute)Attribute.GetCustomAttribute(GetType(), typeof(ComponentTitleAttribute))).Title;
+            expandedHeight = ((InitialHeightAttribute)Attribute.GetCustomAttribute(GetType(), typeof(InitialHeightAttribute))).Height;
             Height = expandedHeight;
         }
 

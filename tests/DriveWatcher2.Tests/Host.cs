@@ -13,22 +13,11 @@ namespace DriveWatcher2.Tests
     {
         public static string PrefsFile;
 
-        /// <summary>Points ApplicationData at a new folder, where prefsXml, if given, is saved first.</summary>
-        public static void NewPrefsFolder(string prefsXml)
+        public static DriveMonitor Start()
         {
             string config = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
             PrefsFile = Path.Combine(config, "Dashboard", "ComponentPrefs", "Drive Watcher 2.xml");
-            if (prefsXml != null)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(PrefsFile));
-                File.WriteAllText(PrefsFile, prefsXml);
-            }
-        }
-
-        public static DriveMonitor Start(string prefsXml = null)
-        {
-            NewPrefsFolder(prefsXml);
             DriveMonitor monitor = new DriveMonitor();
             monitor.InitializeControl();
             return monitor;
