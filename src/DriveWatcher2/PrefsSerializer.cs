@@ -39,9 +39,11 @@ namespace DriveWatcher2
 
             try
             {
-                TextReader reader = new StreamReader(file);
-                theData = (Data)s.Deserialize(reader);
-                reader.Close();
+                // Closed even when the file can't be read, so the defaults can be written back.
+                using (TextReader reader = new StreamReader(file))
+                {
+                    theData = (Data)s.Deserialize(reader);
+                }
             }
             catch (Exception)
             {

@@ -25,7 +25,7 @@ namespace DriveWatcher2.Tests
             Data saved = new Data();
             PrefsSerializer.deserialize(ref saved);
             Assert.True(File.Exists(Host.PrefsFile));
-            Assert.Equal(drives.Select(d => char.ToUpper(d[0])), saved.displayDisks);
+            Assert.Equal(Host.Letters(), saved.displayDisks);
             Assert.Equal(15000, saved.timerDelay);
             Assert.Equal(0, saved.PrimaryDiskIndex);
         }
