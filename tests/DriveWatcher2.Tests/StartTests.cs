@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using DriveInfo;
 using Xunit;
 
@@ -22,9 +21,9 @@ namespace DriveWatcher2.Tests
                 enCdRomInfo info = ClsDriveInfo.GetDriveInfo(drives[i]);
                 Assert.Equal(drives[i].Substring(0, 1) + ": " + info.sFree + " of " + info.sCapacity + " free", rows[i].ToString());
             }
+            Assert.True(File.Exists(Host.PrefsFile));
             Data saved = new Data();
             PrefsSerializer.deserialize(ref saved);
-            Assert.True(File.Exists(Host.PrefsFile));
             Assert.Equal(Host.Letters(), saved.displayDisks);
             Assert.Equal(15000, saved.timerDelay);
             Assert.Equal(0, saved.PrimaryDiskIndex);
