@@ -165,6 +165,7 @@ namespace DriveWatcher2
                     progress = new Rectangle(1, 1, (int)(((double)maxLengthPixels / (double)max) * val) - min, Height - 2);
                     // The gradient ends 2 px past the fill width, so its end point never coincides
                     // with the origin even when the fill width is 0.
+                    this.brush.Dispose();
                     this.brush = new LinearGradientBrush(new Point(0, 0), new Point((int)(((double)maxLengthPixels / (double)max) * val) - min+2, 0),
                         this.ForeColor, this.colour2);
                 }
@@ -188,9 +189,14 @@ namespace DriveWatcher2
 
         private void animateTo()
         {
-            // Every Value set starts its own 10 ms timer. Elapsed is raised on a thread-pool
-            // thread because no SynchronizingObject is set.
+            // Every Value set starts its own 10 ms timer, after the earlier one is stopped. Elapsed
+            // is raised on the control's own thread once its handle exists.
+            if (this.timer != null)
+            {
+                this.timer.Dispose();
+            }
             this.timer = new System.Timers.Timer(10);
+            this.timer.SynchronizingObject = this;
             this.timer.Elapsed += new ElapsedEventHandler(incrementAnimation);
             timer.Start();
         }

@@ -59,10 +59,11 @@ namespace DriveWatcher2
             this.diskProgressBar.BorderColor = Color.Empty;
             this.diskProgressBar.ForeColor = Color.Beige;
             this.diskProgressBar.Location = new System.Drawing.Point(0, 18);
-            // Capacity and used share the 1024 divisor, so the bar fills by the ratio
-            // used/capacity.
-            this.diskProgressBar.Maximum = (int)(drive.fCapacity / (1024));
-            this.diskProgressBar.ValueNoAnim = (int)(drive.fUsed / (1024));
+            // Capacity and used share one divisor, so the bar fills by the ratio used/capacity.
+            // Past 2 TB the count in KB would overflow int, so it is kept in MB.
+            long unit = drive.fCapacity / 1024 > int.MaxValue ? 1024 * 1024 : 1024;
+            this.diskProgressBar.Maximum = (int)(drive.fCapacity / unit);
+            this.diskProgressBar.ValueNoAnim = (int)(drive.fUsed / unit);
             this.diskProgressBar.Name = "diskProgressBar";
             this.diskProgressBar.Size = new System.Drawing.Size(144, 8);
             this.diskProgressBar.TabIndex = 6;
@@ -102,8 +103,9 @@ namespace DriveWatcher2
 
             if (display == 0 || display == 2)
             {
-                this.diskProgressBar.Maximum = (int)(drive.fCapacity / (1024));
-                this.diskProgressBar.ValueNoAnim = (int)(drive.fUsed / (1024));
+                long unit = drive.fCapacity / 1024 > int.MaxValue ? 1024 * 1024 : 1024;
+                this.diskProgressBar.Maximum = (int)(drive.fCapacity / unit);
+                this.diskProgressBar.ValueNoAnim = (int)(drive.fUsed / unit);
             }
 
             // Each mode sets its own height: 19 for text only, 16 for graphics only, 30 for both.

@@ -69,9 +69,8 @@ namespace DriveWatcher2
                 catch (ArgumentOutOfRangeException) { }
             }
             this.primaryDriveComboBox.Items.AddRange(ClsDriveInfo.EnumDrives());
-            // prefDrive must be a valid index into the drive list, or setting SelectedIndex
-            // throws.
-            this.primaryDriveComboBox.SelectedIndex = this.prefDrive;
+            // A prefDrive past the end of the drive list (a drive was removed) selects the first.
+            this.primaryDriveComboBox.SelectedIndex = this.prefDrive < this.primaryDriveComboBox.Items.Count ? this.prefDrive : 0;
 
             // Must be 0 to 2, matching the order of the three display items.
             this.displayComboBox.SelectedIndex = display;
@@ -240,9 +239,8 @@ namespace DriveWatcher2
         private void selectDrives_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Rebuilds every slot: a checked drive stores its uppercase letter, an unchecked one a
-            // space. displayDisk must not be longer than the list, since GetItemChecked throws
-            // past its end.
-            for (int i = 0; i < this.displayDisk.Length; i++)
+            // space. Saved slots beyond the current drive list are left as they are.
+            for (int i = 0; i < this.displayDisk.Length && i < this.selectDrives.Items.Count; i++)
             {
                 if (this.selectDrives.GetItemChecked(i))
                 {

@@ -61,6 +61,7 @@ namespace DriveWatcher2
 				{
 					components.Dispose();
 				}
+				timer.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -103,6 +104,12 @@ namespace DriveWatcher2
 		{
 			char[] disks = prefsData.displayDisks;
 			enums = ClsDriveInfo.EnumDrives();
+			// A main drive saved past the end of the current list (a drive was removed) falls back
+			// to the first.
+			if(prefsData.PrimaryDiskIndex >= enums.Length)
+			{
+				prefsData.PrimaryDiskIndex = 0;
+			}
 			// Controls are rebuilt only when the drive count changes; otherwise each existing
 			// control keeps its drive by position.
 			if(enums.Length != controls.Length)

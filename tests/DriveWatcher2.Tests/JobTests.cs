@@ -32,8 +32,10 @@ namespace DriveWatcher2.Tests
         [Fact]
         public void PreferencesDialogSetsItsFields()
         {
-            char[] letters = Host.Letters();
-            DriveMonPrefs dialog = new DriveMonPrefs(15000, false, letters, 0, 0);
+            // The last slot and the primary index were saved for a drive since removed.
+            char[] letters = Host.Letters().Concat(new[] { 'Z' }).ToArray();
+            DriveMonPrefs dialog = new DriveMonPrefs(15000, false, letters, letters.Length - 1, 0);
+            Assert.Equal(0, dialog.prefDrive);
             TextBox seconds = Host.Field<TextBox>(dialog, "refreshRate");
 
             seconds.Text = "20";
@@ -47,11 +49,12 @@ namespace DriveWatcher2.Tests
             dialog.selectDrives.SetItemChecked(0, true);
             dialog.selectDrives.SelectedIndex = -1;
             Assert.Equal(Host.Letters()[0], letters[0]);
+            Assert.Equal('Z', letters[letters.Length - 1]);
 
             Host.Field<ComboBox>(dialog, "displayComboBox").SelectedIndex = 2;
-            Host.Field<ComboBox>(dialog, "primaryDriveComboBox").SelectedIndex = letters.Length - 1;
+            Host.Field<ComboBox>(dialog, "primaryDriveComboBox").SelectedIndex = letters.Length - 2;
             Assert.Equal(2, dialog.display);
-            Assert.Equal(letters.Length - 1, dialog.prefDrive);
+            Assert.Equal(letters.Length - 2, dialog.prefDrive);
         }
 
         [Fact]
@@ -93,6 +96,11 @@ namespace DriveWatcher2.Tests
             Host.Click(monitor, "Expand");
             Assert.Equal("Drive Watcher 2", monitor.ComponentTitle);
             Assert.False(titleBar.Visible);
+
+            // A primary index saved for a drive since removed falls back to the first drive.
+            monitor = Host.Start(new Data { displayDisks = letters, DisplayIndex = 2, PrimaryDiskIndex = letters.Length });
+            Host.Click(monitor, "Collapse");
+            Assert.Equal(Host.Rows(monitor)[0].ToString(), monitor.ComponentTitle);
         }
 
         [Fact]
@@ -108,14 +116,27 @@ namespace DriveWatcher2.Tests
         }
 
         [Fact]
-        public void DiskProgressAnimatesToANewValue()
+        public void DiskProgressAnimatesToANewValueOnItsOwnThread()
         {
             DiskProgress bar = new DiskProgress();
+            bar.CreateControl();
+            int ownThread = Thread.CurrentThread.ManagedThreadId;
+            bool elsewhere = false;
+            bar.Invalidated += delegate { elsewhere |= Thread.CurrentThread.ManagedThreadId != ownThread; };
 
+            bar.Value = 20;
+            System.Timers.Timer first = Host.Field<System.Timers.Timer>(bar, "timer");
             bar.Value = 80;
             Assert.Equal(50, bar.Value);
-            Thread.Sleep(bar.AnimationTime + 300);
+            int end = System.Environment.TickCount + bar.AnimationTime + 300;
+            while (System.Environment.TickCount < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
             Assert.Equal(80, bar.Value);
+            Assert.False(first.Enabled);
+            Assert.False(elsewhere);
         }
 
         [Fact]

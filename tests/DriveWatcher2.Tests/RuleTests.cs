@@ -23,6 +23,16 @@ namespace DriveWatcher2.Tests
         }
 
         [Fact]
+        public void BarKeepsTheUsedShareOfADriveOver2TB()
+        {
+            DriveControl row = new DriveControl("X:\\", new enCdRomInfo { fCapacity = 4L << 40, fUsed = 1L << 40 });
+            Assert.Equal(0.25, (double)row.diskProgressBar.Value / row.diskProgressBar.Maximum);
+
+            row.refresh(new enCdRomInfo { fCapacity = 3L << 40, fUsed = 3L << 39 }, 0);
+            Assert.Equal(0.5, (double)row.diskProgressBar.Value / row.diskProgressBar.Maximum);
+        }
+
+        [Fact]
         public void RefreshExtendsAShortSavedListAndSavesIt()
         {
             char[] letters = Host.Letters();
