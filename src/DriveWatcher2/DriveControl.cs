@@ -86,7 +86,7 @@ namespace DriveWatcher2
         {
             // Display modes follow the dialog's list order: 0 text and graphics, 1 text only, 2
             // graphics only. Free-space text is only built for modes 0 and 1.
-            if (display < 2)
+            if (display < (int)eDataType.percent)
             {
                 string newText;
                 // Zero capacity is taken to mean the drive holds no disk.
@@ -101,7 +101,7 @@ namespace DriveWatcher2
                 this.spaceLabel.Text = newText;
             }
 
-            if (display == 0 || display == 2)
+            if (display == (int)eDataType.both || display == (int)eDataType.percent)
             {
                 long unit = drive.fCapacity / 1024 > int.MaxValue ? 1024 * 1024 : 1024;
                 this.diskProgressBar.Maximum = (int)(drive.fCapacity / unit);
@@ -109,14 +109,14 @@ namespace DriveWatcher2
             }
 
             // Each mode sets its own height: 19 for text only, 16 for graphics only, 30 for both.
-            if (display == 1)
+            if (display == (int)eDataType.text)
             {
                 this.Size = new Size(156, 19);
                 spaceLabel.Visible = true;
                 spaceLabel.Size = new Size(144, 16);
                 diskProgressBar.Visible = false;
             }
-            else if (display == 2)
+            else if (display == (int)eDataType.percent)
             {
                 this.Size = new Size(156, 16);
                 spaceLabel.Visible = true;
