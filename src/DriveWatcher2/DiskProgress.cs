@@ -142,7 +142,7 @@ namespace DriveWatcher2
             this.pen = new Pen(Brushes.Black);
             this.colour2 = Color.FromArgb(Math.Abs(ForeColor.R - 50), Math.Abs(ForeColor.G - 50), Math.Abs(ForeColor.B - 50));
 
-            this.brush = new LinearGradientBrush(new Point(0, 0), new Point((int)(((double)maxLengthPixels / (double)max) * val) - min, 0), this.ForeColor, this.colour2);
+            this.brush = new LinearGradientBrush(new Point(0, 0), new Point((int)(((double)maxLengthPixels / max) * val) - min, 0), this.ForeColor, this.colour2);
 
             this.Invalidate();
 	    }
@@ -162,11 +162,11 @@ namespace DriveWatcher2
                 {
                     // Fill width scales val into the inner width: at Width 144 the inner width is
                     // 142, so max 100 and val 50 give 71 px.
-                    progress = new Rectangle(1, 1, (int)(((double)maxLengthPixels / (double)max) * val) - min, Height - 2);
+                    progress = new Rectangle(1, 1, (int)(((double)maxLengthPixels / max) * val) - min, Height - 2);
                     // The gradient ends 2 px past the fill width, so its end point never coincides
                     // with the origin even when the fill width is 0.
                     this.brush.Dispose();
-                    this.brush = new LinearGradientBrush(new Point(0, 0), new Point((int)(((double)maxLengthPixels / (double)max) * val) - min+2, 0),
+                    this.brush = new LinearGradientBrush(new Point(0, 0), new Point((int)(((double)maxLengthPixels / max) * val) - min+2, 0),
                         this.ForeColor, this.colour2);
                 }
                 catch (DivideByZeroException)
