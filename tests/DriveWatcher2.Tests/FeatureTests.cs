@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DriveWatcher2.Tests
 {
-    public class JobTests
+    public class FeatureTests
     {
         [Fact]
         public void RefreshHidesABlankSlotAndStacksTextOnlyRows()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace DriveWatcher2.Tests
 {
-    public class RuleTests
+    public class RefreshTests
     {
         [Theory]
         [InlineData(0, 30, "X: no disk", 0, 18, true)]
